@@ -1,0 +1,23 @@
+using UnityEngine;
+using Quarafen.Pikachu.Manager;
+
+namespace Quarafen.Pikachu.View
+{
+	/// <summary>
+	/// Shared base for the views; subclasses override Update as needed.
+	/// </summary>
+	public class BaseView :MonoBehaviour
+	{
+
+		public BaseView ()
+		{
+		}
+
+		public virtual void Update ()
+		{
+		}
+
+
+
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Quarafen.Pikachu.View.Holder{
+	/// <summary>
+	/// Adds nothing to BaseView.
+	/// </summary>
+	public class BaseViewHolder : BaseView {
+	}
+}
