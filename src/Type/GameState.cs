@@ -1,0 +1,11 @@
+namespace Quarafen.Pikachu.Type
+{
+	public enum GameState
+	{
+		PLAY,
+		PAUSE,
+		RESUME,
+		COMPLETE,
+		TIMEOUT
+	}
+}
