@@ -74,7 +74,7 @@ namespace Quarafen.Pikachu.Model
 			mapArray [y1, x1] = mapArray [y2, x2] = 0;
 			bool found = false;
 			int columns = mapArray.GetLength (1);
-			for (int i = 0; i < columns + mapArray.GetLength (0) && !(found && !isSetRoad); i++) {
+			for (int i = 0; i < columns + mapArray.GetLength (0); i++) {
 				// The road turns in column i, or in row i - columns.
 				int[] road = i < columns
 					? new int[] { x1, y1, i, y1, i, y2, x2, y2 }
@@ -82,7 +82,10 @@ namespace Quarafen.Pikachu.Model
 				int a = Segment (road, 0), b = Segment (road, 2), c = Segment (road, 4);
 				if (a >= 0 && b >= 0 && c >= 0) {
 					found = true;
-					if (isSetRoad && a + b + c < minRoadPoint) {
+					if (!isSetRoad) {
+						break;
+					}
+					if (a + b + c < minRoadPoint) {
 						minRoadPoint = a + b + c;
 						roadPoint = road;
 					}
