@@ -112,9 +112,7 @@ namespace Quarafen.Pikachu.View
 			if (lastRow != row || lastColumn != column) {
 
 				// Cell centre: with Left 0, column 2 gives x = (0 + 180 + 45) * scaleBlock.x.
-				// WIDTH and HEIGHT are both 90, so swapping them in the half-cell offsets changes
-				// nothing.
-				Vector3 pos = new Vector3 ((GameConfig.Left + column * WIDTH + HEIGHT / 2) * GameConfig.scaleBlock.x, (GameConfig.Top - row * HEIGHT - WIDTH / 2 + GameView.OFFSET_Y) * GameConfig.scaleBlock.y);
+				Vector3 pos = new Vector3 ((GameConfig.Left + column * WIDTH + WIDTH / 2) * GameConfig.scaleBlock.x, (GameConfig.Top - row * HEIGHT - HEIGHT / 2 + GameView.OFFSET_Y) * GameConfig.scaleBlock.y);
 
 				LeanTween.move (gameObject, pos, TIME_TRANSLATE).setLoopOnce ().setOnComplete (() => {
 					lastRow = row;

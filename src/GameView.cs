@@ -148,9 +148,9 @@ namespace Quarafen.Pikachu.View
 								line.points3 [i] = new Vector3 ((
 								        GameConfig.Left +
 								        map.roadPoint [i * 2] * Block.WIDTH + 
-								        Block.HEIGHT / 2) * GameConfig.scaleBlock.x,
+								        Block.WIDTH / 2) * GameConfig.scaleBlock.x,
 								        (GameConfig.Top -
-								        map.roadPoint [i * 2 + 1] * Block.HEIGHT - Block.WIDTH / 2 + OFFSET_Y) * GameConfig.scaleBlock.y
+								        map.roadPoint [i * 2 + 1] * Block.HEIGHT - Block.HEIGHT / 2 + OFFSET_Y) * GameConfig.scaleBlock.y
 								);
 						}
 
