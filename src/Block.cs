@@ -42,19 +42,19 @@ namespace Quarafen.Pikachu.View
 				if(ClickStateRefObject != null)
 				{
 					ClickStateRefObject.SetActive(_isClick || _isHint);
-					tk2dSprite ss = ClickStateRefObject.GetComponent<tk2dSprite>();
-					if(ss != null)
+					tk2dSprite sprite = ClickStateRefObject.GetComponent<tk2dSprite>();
+					if(sprite != null)
 					{
 						if( _isHint )
 						{
-							ss.color = hintColor;
+							sprite.color = hintColor;
 						}
 
 						// Click is checked after hint, so a block that is both clicked and hinted
 						// shows the click color.
 						if( _isClick )
 						{
-							ss.color = clickColor;
+							sprite.color = clickColor;
 						}
 					}
 				}
@@ -84,16 +84,16 @@ namespace Quarafen.Pikachu.View
 				if(ClickStateRefObject != null)
 				{
 					ClickStateRefObject.SetActive(_isHint);
-					tk2dSprite ss = ClickStateRefObject.GetComponent<tk2dSprite>();
-					if(ss != null)
+					tk2dSprite sprite = ClickStateRefObject.GetComponent<tk2dSprite>();
+					if(sprite != null)
 					{
 						if( _isHint )
 						{
-							ss.color = hintColor;
+							sprite.color = hintColor;
 						}
 						else
 						{
-							ss.color = clickColor;
+							sprite.color = clickColor;
 						}
 					}
 				}

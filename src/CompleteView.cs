@@ -39,11 +39,9 @@ namespace Quarafen.Pikachu.View
 			while (ut < totalTime) {
 				float nt = Mathf.SmoothStep (0, 1, Mathf.Clamp01 (ut / totalTime));
 
-				int v;
-				
 				// Clamping keeps the shown value inside 0..value; a negative value clamps every
 				// frame to 0 until the final exact write.
-				v = Mathf.Clamp (Mathf.RoundToInt (nt * value), 0, value);
+				int v = Mathf.Clamp (Mathf.RoundToInt (nt * value), 0, value);
 				
 				text.text = string.Empty + v;
 				

@@ -72,10 +72,10 @@ namespace Quarafen.Pikachu.View
 				{   
 						base.Update ();
 						if (numberHintTM != null) {
-								int p = PlayerPrefs.GetInt (GameConfig.KEY_CURRENT_HINT, GameConfig.MAX_HINT);
+								int currentHint = PlayerPrefs.GetInt (GameConfig.KEY_CURRENT_HINT, GameConfig.MAX_HINT);
 								// Clamped so a negative stored count shows as 0.
-								p = Mathf.Max (0, p);
-								numberHintTM.text = p.ToString ();
+								currentHint = Mathf.Max (0, currentHint);
+								numberHintTM.text = currentHint.ToString ();
 						}
 				}
 
@@ -121,10 +121,10 @@ namespace Quarafen.Pikachu.View
 						}
 
 						// levelIndex must be a valid index into LevelData.
-						Quarafen.Pikachu.Model.Level l = GameConfig.LevelData [levelIndex];
+						Quarafen.Pikachu.Model.Level level = GameConfig.LevelData [levelIndex];
 
-						GameManager.Instance.TotalTime = l.totalTime;
-						map.Init (l.levelType, l.totalRow, l.totalColumn);
+						GameManager.Instance.TotalTime = level.totalTime;
+						map.Init (level.levelType, level.totalRow, level.totalColumn);
 
 						// Scale is reset so the map draws at unscaled positions, then scaled
 						// afterwards.
