@@ -9,10 +9,6 @@ namespace Quarafen.Pikachu.View
 	public class BaseView :MonoBehaviour
 	{
 
-		public BaseView ()
-		{
-		}
-
 		public virtual void Update ()
 		{
 		}
