@@ -11,7 +11,7 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-// The jobs, through the example's scenes as the player runs them.
+// Each thing the player does, played through the example's scenes.
 public class GameTests
 {
 	readonly StringWriter printed = new StringWriter ();
