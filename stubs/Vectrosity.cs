@@ -21,7 +21,6 @@ namespace Vectrosity
 		public GameObject vectorObject;
 		public Joins joins;
 		public int sortingLayerID, sortingOrder;
-		Color color;
 
 		public VectorLine (string name, Vector3[] points, Material material, float width, LineType type)
 		{
@@ -29,9 +28,9 @@ namespace Vectrosity
 			vectorObject = new GameObject (name);
 		}
 
+		// Nothing is rendered here, so the colour is not kept.
 		public void SetColor (Color color)
 		{
-			this.color = color;
 		}
 
 		public void Draw3D ()
